@@ -12,7 +12,8 @@ namespace BatteryPack.Core
         // API URLs as constants
         public static class ApiConstants
         {
-            public static readonly string BaseUrl = "https://licensing.vendor.example/battery/";
+            public static readonly string BaseUrl = Environment.GetEnvironmentVariable("BATTERYPACK_LICENSE_URL")
+                ?? "https://licensing.vendor.example/battery/";
         }
 
         public LicenseFileModel LoadLicenseFile(string filePath)

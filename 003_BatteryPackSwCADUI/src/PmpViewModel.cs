@@ -107,7 +107,7 @@ namespace BatteryPack.SwCAD.UI
             Cell = _catalogue.BuildSpec(
                 CompanyIndex, CountryIndex, ChemistryIndex, FormIndex, CapacityIndex);
 
-            if (Mode == PmpMode.AutoCalc)
+            if (Mode == PmpMode.AssemblyDesign)
             {
                 var electrical = ElectricalConfigCalculator.Calculate(
                     new PackRequirements(ReqVoltage, ReqCapacity), Cell, CurrentChemistry.NominalVoltage);
