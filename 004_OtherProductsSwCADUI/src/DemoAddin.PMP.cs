@@ -27,8 +27,8 @@ namespace OtherProducts.SwCAD.UI
             int errors = 0;
 
             // no AutoClose
-            int options = (int)swPropertyManagerPageOptions_e.swPropertyManagerPageOptions_OkayButton
-                        | (int)swPropertyManagerPageOptions_e.swPropertyManagerPageOptions_CancelButton;
+            int options = (int)swPropertyManagerPageOptions_e.swPropertyManagerOptions_OkayButton
+                        | (int)swPropertyManagerPageOptions_e.swPropertyManagerOptions_CancelButton;
 
             _handler = new OtherProductsPmpHandler(this);
 
