@@ -177,6 +177,13 @@ namespace BatteryPack.SwCAD.UI
         internal void OnAfterClose()
         {
             IsOpen = false;
+            if (_rebuildPending)
+            {
+                _rebuildPending = false;
+                Build();
+                IsOpen = true;
+                _page.Show2(0);
+            }
         }
 
         private void Build()
@@ -303,6 +310,40 @@ namespace BatteryPack.SwCAD.UI
                     break;
                 case 31:
                     _vm.ParallelCount = (int)value;
+                    break;
+            }
+            _vm.Recalculate();
+            RefreshAll();
+        }
+
+        internal void OnComboChanged(int id, int item)
+        {
+            switch (id)
+            {
+                case CtrlIds.Mode:
+                    // The modes have different groups: close the page and build it again (OnAfterClose).
+                    _vm.Mode = item == 0 ? PmpMode.AssemblyDesign : PmpMode.Analyse;
+                    _rebuildPending = true;
+                    _page?.Close(false);
+                    return;
+                case CtrlIds.Company:
+                    _vm.CompanyIndex = (short)item;
+                    _vm.OnCompanyChanged();
+                    break;
+                case CtrlIds.Country:
+                    _vm.CountryIndex = (short)item;
+                    _vm.OnCountryChanged();
+                    break;
+                case CtrlIds.Chemistry:
+                    _vm.ChemistryIndex = (short)item;
+                    _vm.OnChemistryChanged();
+                    break;
+                case CtrlIds.CellForm:
+                    _vm.FormIndex = (short)item;
+                    _vm.OnFormChanged();
+                    break;
+                case CtrlIds.CellCapacity:
+                    _vm.CapacityIndex = (short)item;
                     break;
             }
             _vm.Recalculate();

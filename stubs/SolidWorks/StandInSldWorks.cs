@@ -17,6 +17,9 @@ namespace SolidWorks.StandIn
         /// <summary>The page shown and not yet closed, or null.</summary>
         public StandInPage OpenPage { get; internal set; }
 
+        /// <summary>The last message shown with SendMsgToUser2.</summary>
+        public string LastMessage { get; private set; }
+
         /// <summary>What SendMsgToUser2 answers (a swMessageBoxResult_e value).</summary>
         public int MessageAnswer { get; set; }
 
@@ -33,6 +36,7 @@ namespace SolidWorks.StandIn
         public int SendMsgToUser2(string Message, int Icon, int Buttons)
         {
             Console.WriteLine("[SolidWorks message] " + Message);
+            LastMessage = Message;
             return MessageAnswer;
         }
 

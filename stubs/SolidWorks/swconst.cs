@@ -8,9 +8,9 @@ namespace SolidWorks.Interop.swconst
 
     public enum swDeleteSelectionOptions_e { swDelete_Children = 2 }
 
-    public enum swMessageBoxIcon_e { swMbQuestion = 3 }
+    public enum swMessageBoxIcon_e { swMbQuestion = 3, swMbStop = 4 }
 
-    public enum swMessageBoxBtn_e { swMbYesNo = 5 }
+    public enum swMessageBoxBtn_e { swMbOk = 2, swMbYesNo = 5 }
 
     public enum swMessageBoxResult_e { swMbHitYes = 6 }
 

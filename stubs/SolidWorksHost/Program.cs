@@ -2,6 +2,7 @@
 // stand-in SolidWorks, opens an empty assembly, then takes typed commands until input ends.
 using System;
 using System.Linq;
+using BatteryPack.SwCAD.UI;
 using OtherProducts.SwCAD.UI;
 using SolidWorks.Interop.swpublished;
 using SolidWorks.StandIn;
@@ -13,7 +14,7 @@ namespace SolidWorksHost
         public static void Main()
         {
             var sw = new StandInSldWorks();
-            var addins = new ISwAddin[] { new DemoTabs() };
+            var addins = new ISwAddin[] { new BatteryPackApp(), new DemoTabs() };
             for (int i = 0; i < addins.Length; i++)
                 addins[i].ConnectToSW(sw, i + 1);
             var assembly = sw.NewAssembly();
@@ -63,7 +64,7 @@ namespace SolidWorksHost
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("The add-in failed: " + ex);
+                    Console.WriteLine("The add-in failed: " + ex.GetType().Name + ": " + ex.Message);
                 }
             }
 
