@@ -50,13 +50,6 @@ namespace BatteryPack.NonCAD.UI
                 this.spApplyClose.Visibility = Visibility.Hidden;
 
             this.Background = Brushes.LightGray;
-
-            this.spOkCancel.Visibility = Visibility.Hidden;
-            this.spClose.Visibility = Visibility.Visible;
-            this.spApplyClose.Visibility = Visibility.Hidden;
-            this.spOkCancel.Visibility = Visibility.Collapsed;
-            this.spClose.Visibility = Visibility.Collapsed;
-            this.spApplyClose.Visibility = Visibility.Collapsed;
         }
 
       

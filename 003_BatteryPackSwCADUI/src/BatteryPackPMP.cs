@@ -100,7 +100,7 @@ namespace BatteryPack.SwCAD.UI
             var items = new System.Collections.Generic.List<Component2>();
             foreach (Component2 comp in components)
             {
-                if (comp != null)
+                if (comp != null && comp.Name2.Contains("Cell"))
                     items.Add(comp);
             }
             if (items.Count == 0)

@@ -153,8 +153,12 @@ namespace BatteryPack.SwCAD.UI
             ReqCapacity = info.PackRequirements?.Capacity ?? 20.0;
             SeriesCount = info.ElectricalConfig?.SeriesCount ?? 1;
             ParallelCount = info.ElectricalConfig?.ParallelCount ?? 1;
+            SelectedLayoutIndex = 0;
 
             Recalculate();
+            for (int i = 0; i < LayoutOptions.Count; i++)
+                if (LayoutOptions[i].Rows == info.Layout?.Rows && LayoutOptions[i].Columns == info.Layout?.Columns)
+                    SelectedLayoutIndex = i;
             return true;
         }
 

@@ -70,9 +70,12 @@ namespace BatteryPack.Tests
             Assert.Equal(4, info.ElectricalConfig.ParallelCount);
             Assert.Equal(1, TrialManager.SessionsUsed);
 
+            string bracket = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Bracket.SLDPRT");
+            System.IO.File.WriteAllText(bracket, "");
+            _assembly.AddComponents3(new[] { bracket }, new double[16], null);
             Assert.True(pmp.BatteryPackElementExists());
             pmp.DeleteAllBatteryPackComponents();
-            Assert.Empty(_assembly.Components);
+            Assert.Equal("Bracket-1", _assembly.Components.Single().Name2);   // the user's own part stays
             Assert.False(pmp.BatteryPackElementExists());
             Assert.True(_assembly.EnableFeatureTree);
         }
@@ -122,11 +125,13 @@ namespace BatteryPack.Tests
 
             var held = _app.CellCatalogue.BuildSpec(3, 0, 0, 1, 0);     // Samsung 21700, 4.0 Ah
             Assert.True(vm.Load(new BatteryPackGeneralInfo(PmpMode.Analyse, held, new ElectricalConfig(5, 3),
-                                                           new PackRequirements(12, 20), PackOutput.Empty, null)));
+                                                           new PackRequirements(12, 20), PackOutput.Empty, new LayoutOption(3, 5))));
             Assert.Equal(5, vm.SeriesCount);
             Assert.Equal(3, vm.ParallelCount);
             Assert.Equal(18.0, vm.PackOutput.Voltage, 6);
             Assert.Equal(12.0, vm.PackOutput.CapacityAh, 6);
+            Assert.Equal(3, vm.SelectedLayout.Rows);                      // the stored 3 × 5, not the first 1 × 15
+            Assert.Equal(5, vm.SelectedLayout.Columns);
         }
 
         [Fact]
