@@ -19,9 +19,9 @@ namespace OtherProducts.SwCAD.UI
 
         private OtherProductsPMP _activePmp;
 
-        private string tab1 = "Motor";
-        private string tab2 = "Pressure Vessel";
-        private string tab3 = "Heat Exchanger";
+        private string _motorTab = "Motor";
+        private string _pressureVesselTab = "Pressure Vessel";
+        private string _heatExchangerTab = "Heat Exchanger";
 
         public void Load(ISldWorks swApp, int cookie, object addinInstance)
         {
@@ -34,9 +34,9 @@ namespace OtherProducts.SwCAD.UI
             swApp.SetAddinCallbackInfo(0, addinInstance, cookie);
 
             // Create 3 tabs, each bound to its command by name.
-            AddTab(tab1, MotorGrpId, nameof(CreateMotorConfigurator));
-            AddTab(tab2, PressureVesselGrpId, nameof(CreatePressureVesselConfigurator));
-            AddTab(tab3, HeatExchangerGrpId, nameof(CreateHeatExchangerConfigurator));
+            AddTab(_motorTab, MotorGrpId, nameof(CreateMotorConfigurator));
+            AddTab(_pressureVesselTab, PressureVesselGrpId, nameof(CreatePressureVesselConfigurator));
+            AddTab(_heatExchangerTab, HeatExchangerGrpId, nameof(CreateHeatExchangerConfigurator));
 
             Logger.Info("Demo Tabs Loaded");
         }
@@ -54,22 +54,22 @@ namespace OtherProducts.SwCAD.UI
 
         public void CreateMotorConfigurator()
         {
-            OpenPmp($"{tab1} Configurator");
+            OpenPmp($"{_motorTab} Configurator");
         }
 
         public void CreatePressureVesselConfigurator()
         {
-            OpenPmp($"{tab2} Configurator");
+            OpenPmp($"{_pressureVesselTab} Configurator");
         }
 
         public void CreateHeatExchangerConfigurator()
         {
-            OpenPmp($"{tab3} Configurator");
+            OpenPmp($"{_heatExchangerTab} Configurator");
         }
 
-        private void OpenPmp(string tabName)
+        private void OpenPmp(string title)
         {
-            _activePmp = new OtherProductsPMP(_swApp, tabName);
+            _activePmp = new OtherProductsPMP(_swApp, title);
             _activePmp.Show();
         }
 
