@@ -97,7 +97,7 @@ namespace BatteryPack.SwCAD.UI
             if (components == null || components.Length == 0)
                 return;
 
-            var items = new System.Collections.Generic.List<Component2>();
+            var items = new List<Component2>();
             foreach (Component2 comp in components)
             {
                 if (comp != null && comp.Name2.Contains("Cell"))
@@ -107,7 +107,7 @@ namespace BatteryPack.SwCAD.UI
                 return;
 
             var fm = doc.FeatureManager;
-            var view = doc.ActiveView as SolidWorks.Interop.sldworks.IModelView;
+            var view = doc.ActiveView as IModelView;
             var origTree = fm.EnableFeatureTree;
             var origGfx = view != null ? view.EnableGraphicsUpdate : true;
 
@@ -221,7 +221,7 @@ namespace BatteryPack.SwCAD.UI
         private void BuildModeGroup()
         {
             var group = PmpControlFactory.AddGroup(_page, "Mode");
-            _ctrlMode = PmpControlFactory.AddComboBox(group, 1, "Calculation Direction");
+            _ctrlMode = PmpControlFactory.AddComboBox(group, CtrlIds.Mode, "Calculation Direction");
             _ctrlMode.AddItems("Design  —  Set output requirements");
             _ctrlMode.AddItems("Analyse  —  Set cell arrangement");
             _ctrlMode.CurrentSelection = (short)(_vm.Mode == PmpMode.AssemblyDesign ? 0 : 1);
@@ -230,24 +230,24 @@ namespace BatteryPack.SwCAD.UI
         private void BuildSupplierGroup()
         {
             var group = PmpControlFactory.AddGroup(_page, "Battery Supplier");
-            _ctrlCompany = PmpControlFactory.AddComboBox(group, 16, "Company");
+            _ctrlCompany = PmpControlFactory.AddComboBox(group, CtrlIds.Company, "Company");
             foreach (var company in _batteryPackApp.CellCatalogue.Companies)
                 _ctrlCompany.AddItems(company.CompanyName);
             _ctrlCompany.CurrentSelection = _vm.CompanyIndex;
 
-            _ctrlCountry = PmpControlFactory.AddComboBox(group, 17, "Country");
+            _ctrlCountry = PmpControlFactory.AddComboBox(group, CtrlIds.Country, "Country");
             RefreshCountryCombo();
         }
 
         private void BuildCellSelectionGroup()
         {
             var group = PmpControlFactory.AddGroup(_page, "Cell Selection");
-            _ctrlChemistry = PmpControlFactory.AddComboBox(group, 20, "Chemistry");
+            _ctrlChemistry = PmpControlFactory.AddComboBox(group, CtrlIds.Chemistry, "Chemistry");
             RefreshChemistryCombo();
-            _ctrlCellVoltage = PmpControlFactory.AddReadOnlyTextbox(group, 21, "Nominal Voltage (V)");
-            _ctrlCellForm = PmpControlFactory.AddComboBox(group, 26, "Form");
+            _ctrlCellVoltage = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.CellVoltage, "Nominal Voltage (V)");
+            _ctrlCellForm = PmpControlFactory.AddComboBox(group, CtrlIds.CellForm, "Form");
             RefreshFormCombo();
-            _ctrlCapacity = PmpControlFactory.AddComboBox(group, 22, "Capacity (Ah)");
+            _ctrlCapacity = PmpControlFactory.AddComboBox(group, CtrlIds.CellCapacity, "Capacity (Ah)");
             RefreshCapacityCombo();
         }
 
@@ -257,14 +257,14 @@ namespace BatteryPack.SwCAD.UI
             var group = PmpControlFactory.AddGroup(_page, title);
             if (readOnly)
             {
-                _ctrlOutVoltage = PmpControlFactory.AddReadOnlyTextbox(group, 10, "Pack Voltage (V)");
-                _ctrlOutCapacity = PmpControlFactory.AddReadOnlyTextbox(group, 11, "Capacity (Ah)");
-                _ctrlOutEnergy = PmpControlFactory.AddReadOnlyTextbox(group, 12, "Energy (Wh)");
+                _ctrlOutVoltage = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.Voltage, "Pack Voltage (V)");
+                _ctrlOutCapacity = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.Capacity, "Capacity (Ah)");
+                _ctrlOutEnergy = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.Energy, "Energy (Wh)");
             }
             else
             {
-                _ctrlReqVoltage = PmpControlFactory.AddNumberBox(group, 10, "Voltage (V)", _vm.ReqVoltage, 0.1, 0, 1000);
-                _ctrlReqCapacity = PmpControlFactory.AddNumberBox(group, 11, "Capacity (Ah)", _vm.ReqCapacity, 1, 0, 100000);
+                _ctrlReqVoltage = PmpControlFactory.AddNumberBox(group, CtrlIds.Voltage, "Voltage (V)", _vm.ReqVoltage, 0.1, 0, 1000);
+                _ctrlReqCapacity = PmpControlFactory.AddNumberBox(group, CtrlIds.Capacity, "Capacity (Ah)", _vm.ReqCapacity, 1, 0, 100000);
             }
         }
 
@@ -273,22 +273,21 @@ namespace BatteryPack.SwCAD.UI
             var group = PmpControlFactory.AddGroup(_page, "Electrical Configuration");
             if (readOnly)
             {
-                _ctrlSeriesDisplay = PmpControlFactory.AddReadOnlyTextbox(group, 30, "Series (S)");
-                _ctrlParallelDisplay = PmpControlFactory.AddReadOnlyTextbox(group, 31, "Parallel (P)");
-                _ctrlTotalCells = PmpControlFactory.AddReadOnlyTextbox(group, 32, "Total Cells");
+                _ctrlSeriesDisplay = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.SeriesCount, "Series (S)");
+                _ctrlParallelDisplay = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.ParallelCount, "Parallel (P)");
+                _ctrlTotalCells = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.TotalCells, "Total Cells");
             }
             else
             {
-                _ctrlSeriesInput = PmpControlFactory.AddNumberBox(group, 30, "Series (S)", _vm.SeriesCount, 1, 1, 500);
-                _ctrlParallelInput = PmpControlFactory.AddNumberBox(group, 31, "Parallel (P)", _vm.ParallelCount, 1, 1, 500);
-                _ctrlTotalCells = PmpControlFactory.AddReadOnlyTextbox(group, 32, "Total Cells");
+                _ctrlSeriesInput = PmpControlFactory.AddNumberBox(group, CtrlIds.SeriesCount, "Series (S)", _vm.SeriesCount, 1, 1, 500);
+                _ctrlParallelInput = PmpControlFactory.AddNumberBox(group, CtrlIds.ParallelCount, "Parallel (P)", _vm.ParallelCount, 1, 1, 500);
+                _ctrlTotalCells = PmpControlFactory.AddReadOnlyTextbox(group, CtrlIds.TotalCells, "Total Cells");
             }
         }
 
         private void BuildPhysicalLayoutPlaceholder()
         {
-            int style = 4;
-            _page.AddGroupBox(0, "Physical Layout (Coming Soon)", style);
+            _page.AddGroupBox(0, "Physical Layout (Coming Soon)", (int)swAddGroupBoxOptions_e.swGroupBoxOptions_Visible);
         }
 
         // ================================================================
@@ -299,16 +298,16 @@ namespace BatteryPack.SwCAD.UI
         {
             switch (id)
             {
-                case 10:
+                case CtrlIds.Voltage:
                     _vm.ReqVoltage = value;
                     break;
-                case 11:
+                case CtrlIds.Capacity:
                     _vm.ReqCapacity = value;
                     break;
-                case 30:
+                case CtrlIds.SeriesCount:
                     _vm.SeriesCount = (int)value;
                     break;
-                case 31:
+                case CtrlIds.ParallelCount:
                     _vm.ParallelCount = (int)value;
                     break;
             }
@@ -403,7 +402,7 @@ namespace BatteryPack.SwCAD.UI
             if (company == null) return;
             foreach (var c in company.Countries)
                 _ctrlCountry.AddItems(c.CountryName);
-            _ctrlCountry.CurrentSelection = (short)_vm.CountryIndex;
+            _ctrlCountry.CurrentSelection = _vm.CountryIndex;
         }
 
         private void RefreshChemistryCombo()
@@ -414,7 +413,7 @@ namespace BatteryPack.SwCAD.UI
             if (country == null) return;
             foreach (var chem in country.Chemistries)
                 _ctrlChemistry.AddItems(chem.DisplayName);
-            _ctrlChemistry.CurrentSelection = (short)_vm.ChemistryIndex;
+            _ctrlChemistry.CurrentSelection = _vm.ChemistryIndex;
         }
 
         private void RefreshFormCombo()
@@ -425,7 +424,7 @@ namespace BatteryPack.SwCAD.UI
             if (chem == null) return;
             foreach (var form in chem.Forms)
                 _ctrlCellForm.AddItems(form.FormName);
-            _ctrlCellForm.CurrentSelection = (short)_vm.FormIndex;
+            _ctrlCellForm.CurrentSelection = _vm.FormIndex;
         }
 
         private void RefreshCapacityCombo()
@@ -436,7 +435,7 @@ namespace BatteryPack.SwCAD.UI
             if (form == null) return;
             foreach (var cap in form.Capacities)
                 _ctrlCapacity.AddItems(string.Format("{0:G} Ah", cap));
-            _ctrlCapacity.CurrentSelection = (short)_vm.CapacityIndex;
+            _ctrlCapacity.CurrentSelection = _vm.CapacityIndex;
         }
 
         private void RefreshCellVoltageDisplay()
@@ -525,7 +524,7 @@ namespace BatteryPack.SwCAD.UI
 
         public void OnButtonPress(int id)
         {
-            if (id == 50)
+            if (id == CtrlIds.SelectGeometry)
                 _pmp.OnSelectGeometry();
         }
 
@@ -540,7 +539,7 @@ namespace BatteryPack.SwCAD.UI
         {
             if (IsOkayClicked)
                 _pmp.OnOkay();
-            else if (!IsOkayClicked)
+            else
                 _pmp.OnCancel();
 
             _pmp.IsOpen = false;

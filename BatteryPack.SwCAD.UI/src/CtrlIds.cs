@@ -11,7 +11,7 @@ namespace BatteryPack.SwCAD.UI
         // ── Requirements ─────────────────────────────────────────────────────────
         public const int Voltage = 10;
         public const int Capacity = 11;
-        public const int Runtime = 12;
+        public const int Energy = 12;
 
         // ── Cell selection ───────────────────────────────────────────────────────
         public const int Company = 16;

@@ -25,6 +25,9 @@ namespace BatteryPack.SwCAD.UI
         // Visible-only options
         private static int VisibleOnly => (int)swAddControlOptions_e.swControlOptions_Visible;
 
+        // Every control is aligned to the group's left edge
+        private static short LeftEdge => (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_LeftEdge;
+
         // ── Group ────────────────────────────────────────────────────────────────
 
         public static IPropertyManagerPageGroup AddGroup(IPropertyManagerPage2 page, string title)
@@ -53,7 +56,7 @@ namespace BatteryPack.SwCAD.UI
             var nb = (IPropertyManagerPageNumberbox)grp.AddControl2(
                 id,
                 (short)swPropertyManagerPageControlType_e.swControlType_Numberbox,
-                label, 1, EnabledVisible, label);
+                label, LeftEdge, EnabledVisible, label);
 
             // SetRange2: Inclusive = true (range is [min, max], not exclusive)
             nb.SetRange2((int)swNumberboxUnitType_e.swNumberBox_UnitlessDouble,
@@ -72,7 +75,7 @@ namespace BatteryPack.SwCAD.UI
             var cb = (IPropertyManagerPageCombobox)grp.AddControl2(
                 id,
                 (short)swPropertyManagerPageControlType_e.swControlType_Combobox,
-                label, 1, EnabledVisible, label);
+                label, LeftEdge, EnabledVisible, label);
 
             cb.Style = (int)swPropMgrPageComboBoxStyle_e.swPropMgrPageComboBoxStyle_EditBoxReadOnly;
             return cb;
@@ -88,7 +91,7 @@ namespace BatteryPack.SwCAD.UI
             var tb = (IPropertyManagerPageTextbox)grp.AddControl2(
                 id,
                 (short)swPropertyManagerPageControlType_e.swControlType_Textbox,
-                label, 1, EnabledVisible, label);
+                label, LeftEdge, EnabledVisible, label);
 
             tb.Style = (int)swPropMgrPageTextBoxStyle_e.swPropMgrPageTextBoxStyle_ReadOnly;
             return tb;
@@ -102,7 +105,7 @@ namespace BatteryPack.SwCAD.UI
             var btn = (IPropertyManagerPageButton)grp.AddControl2(
                 id,
                 (short)swPropertyManagerPageControlType_e.swControlType_Button,
-                caption, 1, EnabledVisible, tip);
+                caption, LeftEdge, EnabledVisible, tip);
             btn.Caption = caption;
             return btn;
         }
@@ -115,7 +118,7 @@ namespace BatteryPack.SwCAD.UI
             return (IPropertyManagerPageLabel)grp.AddControl2(
                 id,
                 (short)swPropertyManagerPageControlType_e.swControlType_Label,
-                "", 1, EnabledVisible, "");
+                "", LeftEdge, EnabledVisible, "");
         }
 
         // ── Paired caption label ─────────────────────────────────────────────────
@@ -128,7 +131,7 @@ namespace BatteryPack.SwCAD.UI
             grp.AddControl2(
                 pairedControlId + LabelIdOffset,
                 (short)swPropertyManagerPageControlType_e.swControlType_Label,
-                text, 1, EnabledVisible, text);
+                text, LeftEdge, EnabledVisible, text);
         }
 
         // Default options for standalone labels: Visible (1) + Enabled (2) = 0x3
@@ -145,7 +148,7 @@ namespace BatteryPack.SwCAD.UI
             return (IPropertyManagerPageLabel)grp.AddControl2(
                 id,
                 (short)swPropertyManagerPageControlType_e.swControlType_Label,
-                "", 1, DefaultOpts, tip);
+                "", LeftEdge, DefaultOpts, tip);
         }
     }
 }

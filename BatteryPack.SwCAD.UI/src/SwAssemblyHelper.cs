@@ -9,24 +9,24 @@ namespace BatteryPack.SwCAD.UI
     public class SwAssemblyHelper
     {
         public static void CreateAssemblyFromInstances(
-    SolidWorks.Interop.sldworks.ISldWorks _sw,
+    ISldWorks sw,
     List<ComponentInstance> componentInsts)
         {
-            var doc = _sw.ActiveDoc as SolidWorks.Interop.sldworks.ModelDoc2;
+            var doc = sw.ActiveDoc as ModelDoc2;
             if (doc == null || doc.GetType() != (int)swDocumentTypes_e.swDocASSEMBLY)
                 throw new Exception("Open an assembly first.");
 
-            var assembly = (SolidWorks.Interop.sldworks.AssemblyDoc)doc;
+            var assembly = (AssemblyDoc)doc;
 
             var result = InsertInstances(assembly, componentInsts);
-            var inserted = new List<SolidWorks.Interop.sldworks.Component2>();
+            var inserted = new List<Component2>();
             var arr = result as object[];
             if (arr != null)
                 foreach (var o in arr)
-                    inserted.Add(o as SolidWorks.Interop.sldworks.Component2);
+                    inserted.Add(o as Component2);
             else
             {
-                var single = result as SolidWorks.Interop.sldworks.Component2;
+                var single = result as Component2;
                 if (single != null) inserted.Add(single);
             }
 
@@ -34,7 +34,7 @@ namespace BatteryPack.SwCAD.UI
         }
 
         private static object InsertInstances(
-        SolidWorks.Interop.sldworks.AssemblyDoc assembly,
+        AssemblyDoc assembly,
         List<ComponentInstance> instances)
         {
             int count = instances.Count;
