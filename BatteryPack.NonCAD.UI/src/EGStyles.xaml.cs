@@ -39,7 +39,7 @@ namespace BatteryPack.NonCAD.UI
 
                 if( Regex.IsMatch(tb.Text, decRegex) == false ||string.IsNullOrEmpty(tb.Text))
                 {
-                    var exp = ((TextBox)sender).GetBindingExpression(TextBox.TextProperty);
+                    var exp = tb.GetBindingExpression(TextBox.TextProperty);
                     if (exp != null)
                         exp.UpdateTarget();
                 }
@@ -68,10 +68,9 @@ namespace BatteryPack.NonCAD.UI
         {
             var tb = sender as TextBox;
 
-            double dMat = 0;
-            if (!double.TryParse(tb.Text, out dMat))
+            if (!double.TryParse(tb.Text, out _))
             {
-                var exp = ((TextBox)sender).GetBindingExpression(TextBox.TextProperty);
+                var exp = tb.GetBindingExpression(TextBox.TextProperty);
                 if (exp != null)
                     exp.UpdateTarget();
             }
@@ -83,10 +82,9 @@ namespace BatteryPack.NonCAD.UI
         {
             var tb = sender as TextBox;
 
-            double dMat = 0;
-            if (!double.TryParse(tb.Text, out dMat))
+            if (!double.TryParse(tb.Text, out _))
             {
-                var exp = ((TextBox)sender).GetBindingExpression(TextBox.TextProperty);
+                var exp = tb.GetBindingExpression(TextBox.TextProperty);
                 if (exp != null)
                     exp.UpdateTarget();
             }

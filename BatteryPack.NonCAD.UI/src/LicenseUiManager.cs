@@ -32,8 +32,8 @@ namespace BatteryPack.NonCAD.UI
         {
             try
             {
-                UCEGBdryAbout ucLogin = new UCEGBdryAbout();
-                EGUIHelper.ShowDialogPopup(new EGDlgHost(Resources.About, ucLogin, DlgButtonStyle.Close));
+                UCEGBdryAbout ucAbout = new UCEGBdryAbout();
+                EGUIHelper.ShowDialogPopup(new EGDlgHost(Resources.About, ucAbout, DlgButtonStyle.Close));
 
             }
             catch (Exception ex) { MessageBox.Show(ex.ToString()); }
