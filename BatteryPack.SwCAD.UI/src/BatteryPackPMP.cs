@@ -80,10 +80,16 @@ namespace BatteryPack.SwCAD.UI
                 return false;
             foreach (Component2 comp in components)
             {
-                if (comp != null && comp.Name2.Contains("Cell"))
+                if (IsPackCell(comp))
                     return true;
             }
             return false;
+        }
+
+        // A battery-pack component is one of the inserted cells (Cells/Cell_<form>.SLDPRT).
+        private static bool IsPackCell(Component2 comp)
+        {
+            return comp != null && comp.Name2.Contains("Cell");
         }
 
         public void DeleteAllBatteryPackComponents()
@@ -100,7 +106,7 @@ namespace BatteryPack.SwCAD.UI
             var items = new List<Component2>();
             foreach (Component2 comp in components)
             {
-                if (comp != null && comp.Name2.Contains("Cell"))
+                if (IsPackCell(comp))
                     items.Add(comp);
             }
             if (items.Count == 0)
